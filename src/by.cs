@@ -1,0 +1,55 @@
+using UnityEngine;
+[System.Serializable]
+public class OptimizeMesh : MonoBehaviour
+{
+    public Mesh mesh;
+
+    public OptimizeMesh()
+    {
+    }
+
+    /// <summary>
+    /// Runs every frame, so bounds follow vertex changes; mesh must be assigned first.
+    /// </summary>
+    public virtual void Update()
+    {
+        //Used for updating bounds for any getvisible. 
+        mesh.RecalculateBounds();
+    }
+
+    public virtual void Main()
+    {
+    }
+
+}
+
+[System.Serializable]
+public class PassTags : MonoBehaviour
+{
+    public PassTags()
+    {
+    }
+
+    public virtual void Start()
+    {
+        // This includes this object itself and only active children, so inactive children keep
+        // their own tag.
+        Component[] transforms = transform.GetComponentsInChildren(typeof(Transform));
+        GameObject go = null;
+        foreach (Component transform in transforms)
+        {
+
+            go = transform.gameObject;
+            //If go has a gameobject and that gameobject is untagged, then it will fixed to the 
+            //gameobject attached to the script. 
+            if (go.tag == "Untagged") go.tag = gameObject.tag;
+
+        }
+         
+    }
+
+    public virtual void Main()
+    {
+    }
+
+}
