@@ -23,6 +23,8 @@ public class Burn : MonoBehaviour {
 	public float Speed = 0.1f;
 		
 	void Awake() { PT = (PlayerTemperature)GameObject.Find("First Person Controller").transform.GetComponent(typeof(PlayerTemperature)); }
+
+	void OnEnable() { PT.Fires.Add(transform); StartCoroutine(Flicker()); }
 	
 	void FixedUpdate() {
 		

@@ -227,7 +227,7 @@ public class WorldControl : MonoBehaviour
 		}
 		if (!ChangeQuality)
 		{
-			if (NCC.HandsState != NewCharacterController.HandStates.Looking_Free)
+			if (NCC.HandsState != 0)
 			{
 				Screen.showCursor = false;
 				Screen.lockCursor = false;

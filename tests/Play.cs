@@ -1,0 +1,27 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the program's scenes afresh and plays them as a player would.
+public static class Play
+{
+	public static void Start(string level, params string[] prefs)
+	{
+		Engine.Reset();
+		PlayerPrefs.Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".txt");
+		for (int i = 0; i < prefs.Length; i += 2) PlayerPrefs.SetInt(prefs[i], int.Parse(prefs[i + 1]));
+		UnityEngine.Random.seed = 7;
+		Scenes.Register();
+		Engine.LoadLevel(new[] { "Main Menu", "Loading", "Main Scene", "Win" }.ToList().IndexOf(level));
+		Engine.Frame();
+	}
+
+	public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+	public static void Mouse(float x, float y) { Input.SetMousePosition(new Vector3(x, y, 0)); }
+	public static void Hold(string key) { Input.SetKey(key, true); }
+	public static void Release(string key) { Input.SetKey(key, false); }
+	public static void Tap(string key) { Input.SetKey(key, true); Engine.Frame(); Input.SetKey(key, false); Engine.Frame(); }
+	public static void Wait(float seconds) { Engine.Run(seconds); }
+}
