@@ -318,12 +318,12 @@ public static class Scenes
 		Box(layCheck, 0.6f, 0.4f, 1.8f, true);
 		Body(layCheck).isKinematic = true;
 
-		// Within reach of the hands: a matchbox ahead, food behind.
-		Table(0, 1);
-		Table(0, -1);
-		Prop("Matchbox", -0.2f, 0.8f, 1, SmallProps, 0.15f);
-		Food("Bread", 0.2f, -1, Paint("Bread", new Color(0.9f, 0.8f, 0.6f, 1)));
-		Food("PizzaCrust", -0.2f, -1, Paint("Crust", new Color(0.9f, 0.7f, 0.4f, 1)), Paint("Cheese", new Color(1, 0.9f, 0.5f, 1)), Paint("Tomato", new Color(0.8f, 0.2f, 0.1f, 1)));
+		// Within reach of the hands: a matchbox on the right, food on the left.
+		Table(1, 0);
+		Table(-1, 0);
+		Prop("Matchbox", 1, 0.8f, 0.2f, SmallProps, 0.15f);
+		Food("Bread", -1, -0.2f, Paint("Bread", new Color(0.9f, 0.8f, 0.6f, 1)));
+		Food("PizzaCrust", -1, 0.2f, Paint("Crust", new Color(0.9f, 0.7f, 0.4f, 1)), Paint("Cheese", new Color(1, 0.9f, 0.5f, 1)), Paint("Tomato", new Color(0.8f, 0.2f, 0.1f, 1)));
 		Burnable("Crate", 4, 0.3f, -4, 0.6f, false);
 		Burnable("burning", 5, 0.5f, 5, 1, true);
 
@@ -368,7 +368,7 @@ public static class Scenes
 		Box(car, 2, 1.5f, 4, true);
 		Body(car).isKinematic = true;
 		Look(car);
-		Clip(car, "Drive", 30);
+		Clip(car, "Drive", 600);
 		Car carScript = car.AddComponent<Car>();
 		carScript.L1 = Make("Head Light L", -0.8f, 0, 2, car);
 		carScript.L2 = Make("Head Light R", 0.8f, 0, 2, car);
@@ -448,7 +448,7 @@ public static class Scenes
 	static void Table(float x, float z)
 	{
 		GameObject t = Make("Table", x, 0.35f, z);
-		Box(t, 0.8f, 0.7f, 0.6f);
+		Box(t, 0.6f, 0.7f, 0.8f);
 		Look(t);
 	}
 

@@ -24,4 +24,13 @@ public static class Play
 	public static void Release(string key) { Input.SetKey(key, false); }
 	public static void Tap(string key) { Input.SetKey(key, true); Engine.Frame(); Input.SetKey(key, false); Engine.Frame(); }
 	public static void Wait(float seconds) { Engine.Run(seconds); }
+
+	public static GameObject Player { get { return GameObject.Find("First Person Controller"); } }
+	public static T Of<T>() where T : Component { return Player.GetComponent<T>(); }
+	public static void Teleport(float x, float y, float z, float yaw)
+	{
+		Player.transform.position = new Vector3(x, y, z);
+		Player.transform.rotation = Quaternion.Euler(0, yaw, 0);
+		Player.GetComponent<Rigidbody>().velocity = Vector3.zero;
+	}
 }
