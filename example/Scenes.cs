@@ -386,7 +386,9 @@ public static class Scenes
 		GameObject sleigh = Make("Sleigh", 0, 0, 0);
 		Box(sleigh, 2, 1, 3);
 		Look(sleigh);
-		Prop("sleigh handle", 0, 0.8f, 1.6f, HeavyProps, 0.3f).transform.SetParent(sleigh.transform);
+		GameObject handle = Prop("sleigh handle", 0, 0.8f, 1.6f, HeavyProps, 0.3f);
+		handle.rigidbody.isKinematic = true;
+		handle.transform.SetParent(sleigh.transform);
 		SleighSpawner sleighs = Make("Sleigh Spawner", 0, 0, 0).AddComponent<SleighSpawner>();
 		sleighs.Sleigh = Engine.Prefab(sleigh).transform;
 		sleighs.Spawns = new Transform[] { Make("Sleigh Spawn", -30, 0.5f, 10).transform, Make("Sleigh Spawn", -30, 0.5f, -10).transform };

@@ -13,6 +13,8 @@ public static class Play
 		PlayerPrefs.Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".txt");
 		for (int i = 0; i < prefs.Length; i += 2) PlayerPrefs.SetInt(prefs[i], int.Parse(prefs[i + 1]));
 		UnityEngine.Random.seed = 7;
+		Mouse(400, 300);
+		Engine.Frame();
 		Scenes.Register();
 		Engine.LoadLevel(new[] { "Main Menu", "Loading", "Main Scene", "Win" }.ToList().IndexOf(level));
 		Engine.Frame();
