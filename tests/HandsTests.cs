@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -52,8 +53,8 @@ public class HandsTests
 		Assert.Null(syncer.LHand);
 		Assert.Equal("Dummy", Cam.transform.parent.name);
 
-		Transform handle = GameObject.Find("sleigh handle").transform;
-		Play.Teleport(handle.position.x - 0.3f, 0.75f, handle.position.z + 1, 180);
+		Transform handle = new[] { "big box", "small box", "tall box", "cardboard cover" }.Select(n => GameObject.Find(n + "(Clone)")).First(g => g).transform;
+		Play.Teleport(handle.position.x + 0.3f, 0.75f, handle.position.z - 1.1f, 0);
 		Play.Wait(0.2f);
 		Play.Hold("mouse0");
 		Engine.Frame();

@@ -43,6 +43,7 @@ namespace UnityEngine
 			objects.Clear(); destroyQueue.Clear(); routines.Clear(); invokes.Clear(); scenes.Clear(); Errors.Clear();
 			pendingLevel = -1; fixedAccumulator = 0; frame = 0; Quitting = false; LoadedLevel = null;
 			Time.time = 0; Input.Clear(); Physics.Clear(); RenderSettings.fogColor = Color.white;
+			UnityEngine.Screen.width = 800; UnityEngine.Screen.height = 600; UnityEngine.Screen.fullScreen = false;
 		}
 
 		public static void AddScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
