@@ -27,6 +27,17 @@ public static class Play
 	public static void Tap(string key) { Input.SetKey(key, true); Engine.Frame(); Input.SetKey(key, false); Engine.Frame(); }
 	public static void Wait(float seconds) { Engine.Run(seconds); }
 
+	// What the program prints while it plays: its output, or its log.
+	public static string Output(bool log, System.Action play)
+	{
+		System.IO.TextWriter kept = log ? System.Console.Error : System.Console.Out;
+		System.IO.StringWriter output = new System.IO.StringWriter();
+		if (log) System.Console.SetError(output); else System.Console.SetOut(output);
+		try { play(); }
+		finally { if (log) System.Console.SetError(kept); else System.Console.SetOut(kept); }
+		return output.ToString().Replace("\r", "");
+	}
+
 	public static GameObject Player { get { return GameObject.Find("First Person Controller"); } }
 	public static T Of<T>() where T : Component { return Player.GetComponent<T>(); }
 	public static void Teleport(float x, float y, float z, float yaw)

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -73,10 +71,7 @@ public class TownTests
 	[Fact]
 	public void TheOptimizerShowsThePlayersChunkAndItsNeighbours()
 	{
-		TextWriter log = Console.Error;
-		StringWriter output = new StringWriter();
-		Console.SetError(output);
-		try
+		string log = Play.Output(true, () =>
 		{
 			Play.Start("Main Scene");
 			MainChunk optimizer = Play.Get<MainChunk>("MainOptimizer");
@@ -95,10 +90,9 @@ public class TownTests
 			Play.Teleport(400, 0.75f, 0, 0);
 			Play.Wait(0.2f);
 			Assert.Equal(2, optimizer.myChunk);
-		}
-		finally { Console.SetError(log); }
-		Assert.Contains("Changing to 0\n", output.ToString().Replace("\r", ""));
-		Assert.Contains("Changing to 2\n", output.ToString().Replace("\r", ""));
+		});
+		Assert.Contains("Changing to 0\n", log);
+		Assert.Contains("Changing to 2\n", log);
 	}
 
 	[Fact]

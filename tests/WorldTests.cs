@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -187,10 +185,7 @@ public class WorldTests
 	[Fact]
 	public void TrophiesAreAchievedOnceAndTheWinSceneComes()
 	{
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		try
+		string output = Play.Output(false, () =>
 		{
 			Play.Start("Main Scene");
 			Transform handle = GameObject.Find("sleigh handle").transform;
@@ -208,10 +203,9 @@ public class WorldTests
 			Play.Wait(3);
 			World.Second = 2000;
 			Play.Wait(0.2f);
-		}
-		finally { Console.SetOut(console); }
+		});
 		foreach (string trophy in new[] { "Sleigh", "Day One", "Day Two", "Win", "Reaper", "Day Win" })
-			Assert.Single(output.ToString().Split('\n'), "Trophy achieved: " + trophy);
+			Assert.Single(output.Split('\n'), "Trophy achieved: " + trophy);
 		Assert.Equal("Win", Engine.LoadedLevel);
 	}
 }
