@@ -232,12 +232,14 @@ public static class Scenes
 		lm.MatchstickCounterStyle = new GUIStyle();
 		GameObject match = Make("Matchstick", 0, 0, 0.6f, matchHands, Hands);
 		Box(match, 0.05f, 0.05f, 0.3f);
+		Look(match);
 		lm.Matchstick = match;
 		lm.MatchstickLighter = match.AddComponent<Lighter>();
 		GameObject flame = Make("Flame", 0, 0, 0.15f, match, Hands);
 		flame.AddComponent<Flame>();
 		flame.AddComponent<FlameFlicker>();
 		flame.AddComponent<Light>();
+		Look(flame);
 		flame.SetActive(false);
 		lm.Flame = flame;
 		lm.SlideSparks = Make("Slide Sparks", 0, 0, 0.6f, matchHands).AddComponent<ParticleEmitter>();
