@@ -24,7 +24,6 @@ namespace UnityEngine
 		public static bool Quitting;
 		public static string LoadedLevel;
 		public static Action<string> LevelLoaded;
-		public static List<string> Errors = new List<string>();
 
 		internal class Invocation { public MonoBehaviour owner; public string method; public float next, rate; }
 		internal class Routine
@@ -40,7 +39,7 @@ namespace UnityEngine
 		// Forgets every scene and object, as a fresh start of the program.
 		public static void Reset()
 		{
-			objects.Clear(); destroyQueue.Clear(); routines.Clear(); invokes.Clear(); scenes.Clear(); Errors.Clear();
+			objects.Clear(); destroyQueue.Clear(); routines.Clear(); invokes.Clear(); scenes.Clear();
 			pendingLevel = -1; fixedAccumulator = 0; frame = 0; Quitting = false; LoadedLevel = null;
 			Time.time = 0; Input.Clear(); Physics.Clear(); RenderSettings.fogColor = Color.white;
 			UnityEngine.Screen.width = 800; UnityEngine.Screen.height = 600; UnityEngine.Screen.fullScreen = false;
@@ -180,7 +179,6 @@ namespace UnityEngine
 
 		internal static void Report(Exception e)
 		{
-			Errors.Add(e.ToString());
 			Console.Error.WriteLine(e);
 		}
 

@@ -258,12 +258,6 @@ namespace UnityEngine
 		public void Rotate(Vector3 eulerAngles) { localRotation = localRot * Quaternion.Euler(eulerAngles); }
 
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-		public Transform Find(string childName)
-		{
-			foreach (Transform c in children) if (c.name == childName) return c;
-			return null;
-		}
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 	}
 }

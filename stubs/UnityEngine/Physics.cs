@@ -90,19 +90,15 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
 	}
 
 	public class Collision
 	{
 		public Collider collider;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -156,21 +152,18 @@ namespace UnityEngine
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				Bounds b = c.bounds;
 				float near = float.NegativeInfinity, far = float.PositiveInfinity;
-				int axis = 0;
 				bool miss = false;
 				for (int i = 0; i < 3 && !miss; i++)
 				{
 					if (Math.Abs(d[i]) < 1e-8f) { miss = origin[i] < b.min[i] || origin[i] > b.max[i]; continue; }
 					float t1 = (b.min[i] - origin[i]) / d[i], t2 = (b.max[i] - origin[i]) / d[i];
 					if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-					if (t1 > near) { near = t1; axis = i; }
+					near = Math.Max(near, t1);
 					far = Math.Min(far, t2);
 					miss = near > far;
 				}
 				if (miss || near < 0 || near > distance) continue;
-				Vector3 normal = Vector3.zero;
-				normal[axis] = -Math.Sign(d[axis]);
-				hits.Add(new RaycastHit { point = origin + d * near, normal = normal, distance = near, collider = c });
+				hits.Add(new RaycastHit { point = origin + d * near, distance = near, collider = c });
 			}
 			return hits.ToArray();
 		}

@@ -68,7 +68,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string loadedLevelName { get { return Engine.LoadedLevel; } }
 		public static void LoadLevel(string name) { Engine.RequestLoad(Engine.SceneIndex(name)); }
 		public static void LoadLevel(int index) { Engine.RequestLoad(index); }
 		public static bool CanStreamedLevelBeLoaded(string name) { return Engine.SceneIndex(name) >= 0; }

@@ -250,8 +250,7 @@ namespace UnityEngine
 		public bool emit;
 		public float minEnergy, maxEnergy;
 		public Vector3 worldVelocity;
-		public int emitted;
-		public void Emit() { emitted++; }
+		public void Emit() { }
 	}
 
 	public class ParticleSystem : Component { public bool enableEmission = true; }
