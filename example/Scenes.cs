@@ -445,7 +445,6 @@ public static class Scenes
 	{
 		GUITexture t = Make(name, 0, 0, 0, parent).AddComponent<GUITexture>();
 		t.color = new Color(1, 1, 1, 0);
-		t.texture = new Texture2D(name);
 		return t;
 	}
 

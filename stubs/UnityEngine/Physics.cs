@@ -61,7 +61,6 @@ namespace UnityEngine
 		public bool freezeRotation;
 		internal Vector3 pending;
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			float dt = Time.fixedDeltaTime;

@@ -168,7 +168,6 @@ namespace UnityEngine
 	{
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Rect pixelInset;
-		public Texture texture;
 	}
 
 	public class TextMesh : Component
