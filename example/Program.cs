@@ -24,6 +24,7 @@ public static class Program
 				case "mouse": Input.SetMousePosition(new Vector3(Number(words[1]), Number(words[2]), 0)); break;
 				case "wait": Engine.Run(Number(argument)); break;
 				case "screen": Console.Write(Engine.Screen()); break;
+				case "seed": UnityEngine.Random.seed = int.Parse(argument, CultureInfo.InvariantCulture); break;
 				default: Console.WriteLine("Unknown command: " + line); break;
 			}
 		}

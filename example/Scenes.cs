@@ -151,6 +151,7 @@ public static class Scenes
 		Box(pop, 1, 1, 1);
 
 		GameObject sun = Make("Sun", 0, 100, 0);
+		sun.transform.localRotation = Quaternion.Euler(30, 0, 0);
 		Light sunLight = sun.AddComponent<Light>();
 		GameObject reaper = Make("Grim Reaper", -100000, -100000, -100000);
 		MeshRenderer reaperLook = Look(reaper);
@@ -172,7 +173,7 @@ public static class Scenes
 		ncc.Footsteps = Sound(Make("Footsteps", 0, 0, 0, fps), "Footsteps", 0.5f);
 		ncc.FootstepsRun = Sound(Make("Footsteps Run", 0, 0, 0, fps), "Footsteps Run", 0.4f);
 		ncc.LayLayerMask = (1 << 0) | (1 << SmallProps) | (1 << HeavyProps);
-		GameObject feet = Make("Feet", 0, -0.75f, 0, fps, IgnoreRaycast);
+		GameObject feet = Make("Feet", 0, -0.75f, 0, fps, Player);
 		Box(feet, 0.3f, 0.1f, 0.3f, true);
 		feet.AddComponent<FeetCollider>().CharController = ncc;
 
@@ -335,7 +336,7 @@ public static class Scenes
 		List<Chunk> chunks = new List<Chunk>();
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject c = Make("Chunk " + i, 100 * i, 0, 0, optimizer, IgnoreRaycast);
+			GameObject c = Make("Chunk " + i, 100 * i, 0, 0, optimizer, HeavyProps);
 			Box(c, 100, 100, 600, true);
 			Chunk chunk = c.AddComponent<Chunk>();
 			GameObject house = Make("House " + i, 100 * i + 20, 2, 20);
@@ -396,7 +397,7 @@ public static class Scenes
 		sleighs.Spawns = new Transform[] { Make("Sleigh Spawn", -30, 0.5f, 10).transform, Make("Sleigh Spawn", -30, 0.5f, -10).transform };
 		Prop("Matchbox", 60, 0.1f, 5, SmallProps, 0.15f).AddComponent<MatchstickDespawnerChance>();
 		Prop("Matchbox", 120, 0.1f, 5, SmallProps, 0.15f).AddComponent<MatchstickDespawnerChance>();
-		RandomSpawn spawn = Make("Spawn Point", 0, 0, 0).AddComponent<RandomSpawn>();
+		RandomSpawn spawn = fps.AddComponent<RandomSpawn>();
 		spawn.Spawns = new Transform[] { Make("Spawn", 0, 1, 0).transform, Make("Spawn", 30, 1, 0).transform, Make("Spawn", -30, 1, 0).transform };
 
 		GameObject lamp = Make("Street Lamp", 5, 0, 10);

@@ -52,7 +52,12 @@ public class PlayerTests
 		Play.Wait(0.1f);
 		Assert.True(fps.position.y > ground + 1);
 		Assert.Equal(energy - 0.01f, pt.Energy, 3);
-		Play.Wait(10);
+		float high = fps.position.y;
+		Play.Tap("space");
+		Assert.False(ncc.IsGrounded);
+		Assert.True(fps.position.y < high + 0.5f);
+		Play.Wait(25);
+		Assert.True(ncc.IsGrounded);
 
 		Play.Teleport(-9.7f, 0.75f, 0, -90);
 		Play.Hold("w");

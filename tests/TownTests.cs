@@ -105,9 +105,12 @@ public class TownTests
 		Assert.NotNull(GameObject.Find("Sleigh(Clone)"));
 		Assert.Contains(new[] { "big box", "small box", "tall box", "cardboard cover" }, n => GameObject.Find(n + "(Clone)"));
 		Assert.Contains(Enumerable.Range(0, 4), i => GameObject.Find("Dumpster " + i + "(Clone)"));
-		GameObject spawn = GameObject.Find("Spawn Point");
-		Assert.Null(spawn.GetComponent<RandomSpawn>());
-		Assert.Contains(new[] { 0f, 30f, -30f }, x => spawn.transform.position.x == x);
+		Assert.Null(Play.Player.GetComponent<RandomSpawn>());
+		Assert.Equal(0, Play.Player.transform.position.x, 2);
+		UnityEngine.Random.seed = 2;
+		Engine.LoadLevel(2);
+		Play.Wait(0.1f);
+		Assert.Contains(new[] { 30f, -30f }, x => Play.Player.transform.position.x == x);
 		Assert.NotNull(GameObject.Find("Matchbox"));
 		Assert.NotNull(GameObject.Find("Litter"));
 		Play.Wait(61);

@@ -84,12 +84,13 @@ public class WorldTests
 		Play.Wait(3);
 		ExpectSurvivalTextAndRestart(pt);
 
-		World.Second = 1000;
 		pt = Play.Of<PlayerTemperature>();
 		Play.Teleport(0, 0.75f, -40, 0);
 		Play.Wait(0.1f);
 		Assert.True(pt.Dead);
-		Play.Wait(50);
+		Play.Wait(30);
+		Assert.Contains("label \"Survived 0 Nights, 0 Hours, ", Engine.Screen());
+		Play.Wait(20);
 		Assert.False(Play.Of<PlayerTemperature>().Dead);
 	}
 
@@ -98,7 +99,7 @@ public class WorldTests
 	{
 		Play.Start("Main Scene");
 		Play.Wait(0.2f);
-		Assert.Equal(6, World.Hour);
+		Assert.Equal(8, World.Hour);
 		float second = World.Second;
 		Play.Wait(1);
 		Assert.Equal(second + 1, World.Second, 1);

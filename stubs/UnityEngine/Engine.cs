@@ -39,7 +39,7 @@ namespace UnityEngine
 		// Forgets every scene and object, as a fresh start of the program.
 		public static void Reset()
 		{
-			objects.Clear(); destroyQueue.Clear(); routines.Clear(); invokes.Clear(); scenes.Clear();
+			objects.Clear(); destroyQueue.Clear(); routines.Clear(); invokes.Clear(); scenes.Clear(); changes++;
 			pendingLevel = -1; fixedAccumulator = 0; frame = 0; Quitting = false; LoadedLevel = null;
 			Time.time = 0; Input.Clear(); Physics.Clear(); RenderSettings.fogColor = Color.white;
 			UnityEngine.Screen.width = 800; UnityEngine.Screen.height = 600; UnityEngine.Screen.fullScreen = false;
