@@ -76,12 +76,12 @@ public class Burn : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Touching another Burn enables it, which starts its own fuel countdown.
+	/// A burning object touching another Burn enables it, which starts its own fuel countdown.
 	/// </summary>
 	void OnTriggerEnter (Collider c) {
 		
 		// sets burnable objects on fire
-		if (c.gameObject.transform.GetComponent(typeof(Burn))) ( (Burn)c.GetComponent(typeof(Burn)) ).enabled = true;
+		if (enabled && c.gameObject.transform.GetComponent(typeof(Burn))) ( (Burn)c.GetComponent(typeof(Burn)) ).enabled = true;
 	}
 	
 	// apporach food and it cooks. too close - burns

@@ -16,9 +16,9 @@ public class DOF : MonoBehaviour
         // The ray starts 0.1 above the camera and reaches 150 units.
         Physics.Raycast(transform.position + new Vector3(0, 0.1f, 0), transform.forward, out Hit, 150);
 
-        // Focus only retargets when the hit point moves more than DistToChangeFocus. Small jitter
-        // would otherwise restart the blend every frame.
-        if ((Hit.point - ToPointPublic).magnitude > DistToChangeFocus) {
+        // Focus only retargets when the ray hits and the hit point moves more than
+        // DistToChangeFocus. Small jitter would otherwise restart the blend every frame.
+        if (Hit.collider && (Hit.point - ToPointPublic).magnitude > DistToChangeFocus) {
             FromPoint = Target.localPosition;
             ToPoint = transform.InverseTransformPoint(Hit.point);
             ToPointPublic = Hit.point;

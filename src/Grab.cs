@@ -184,6 +184,7 @@ public class Grab : MonoBehaviour
             angles = GrabBones[2].localEulerAngles;
             angles.y = value;
             GrabBones[2].localEulerAngles = angles;
+            Destroy(Spring);
             if (!MainCamera.parent)
             {
                 MainCamera.parent = Dummy;

@@ -33,8 +33,9 @@ public class GrabSyncer : MonoBehaviour {
 			EatParticles.enableEmission = false;
 		}
 		
-		// Stops the eating sound once both hands are empty, even while the eat key is still held.
-		if (!LHandFood && !RHandFood && EatingSound.isPlaying){
+		// Stops the eating sound once both hands are empty or energy reaches 20, even while the
+		// eat key is still held.
+		if ((!LHandFood && !RHandFood || PlayerTemp.Energy >= 20) && EatingSound.isPlaying){
 			EatingSound.Stop();
 			EatParticles.enableEmission = false;
 		}

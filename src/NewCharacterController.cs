@@ -55,9 +55,10 @@ public class NewCharacterController : MonoBehaviour
 			
 		public void FixedUpdate()
 		{
-				// Force is rebuilt every Update and applied here every physics step as a velocity
-				// change, so the push repeats each step the key stays held.
-				rigidbody.AddForce(Force,ForceMode.VelocityChange);
+				// Force is rebuilt every Update; each physics step a velocity change tops the speed
+				// along it up to its length, never adding more than Force itself.
+				float Missing = Mathf.Clamp(Force.magnitude - Vector3.Dot(rigidbody.velocity, Force.normalized), 0, Force.magnitude);
+				rigidbody.AddForce(Force.normalized * Missing,ForceMode.VelocityChange);
 		}
 			
 		public void Update()
@@ -341,7 +342,7 @@ public class NewCharacterController : MonoBehaviour
 				float StartTime = Time.time;
 				float Interp = 0;
 				// Both branches lerp z from its present value over t seconds; the object is turned
-				// off or on only after the move ends.
+				// on before it rises and off only after it hides.
 				float InitialZ = MatchstickHands.localPosition.z;
 				
 				if(Type == 0) // Hide Matchstick hands
@@ -360,6 +361,7 @@ public class NewCharacterController : MonoBehaviour
 				}
 				else
 				{
+						MatchstickHands.gameObject.SetActive(true);
 						while(Interp < 1)
 						{
 								Interp = Mathf.Clamp((Time.time - StartTime) / t, 0, 1);
@@ -370,7 +372,6 @@ public class NewCharacterController : MonoBehaviour
 						
 								yield return null;
 						}
-						MatchstickHands.gameObject.SetActive(true);
 				}
 				
 		}

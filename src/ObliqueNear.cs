@@ -9,6 +9,7 @@ public class ObliqueNear : MonoBehaviour
 	public void OnPreCull() 
 	{
 		//Update the helper camera matrices 
+		camera.ResetProjectionMatrix();
 		Matrix4x4 proj = camera.projectionMatrix;
 		Matrix4x4 v2w = camera.worldToCameraMatrix;
 		//and convert the reflection space plane to camera space

@@ -331,7 +331,7 @@ public class PlayerTemperature : MonoBehaviour {
 						if(ClosestFire.audio.enabled == false)
 							ClosestFire.audio.enabled = true;
 					}
-					else{
+					else if(F){
 						F.audio.enabled = false;
 
 					}

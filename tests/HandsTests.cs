@@ -65,6 +65,11 @@ public class HandsTests
 		Play.Release("mouse0");
 		Engine.Frame();
 		Assert.False(spring);
+		Play.Hold("mouse0");
+		Engine.Frame();
+		Object.Destroy(handle.gameObject);
+		Play.Wait(0.1f);
+		Assert.False(GameObject.Find("Left Hand").GetComponent<HingeJoint>());
 	}
 
 	[Fact]
@@ -226,6 +231,9 @@ public class HandsTests
 		Assert.True(pt.DamageScreen.color.a > 0);
 
 		Burn crate = Play.Get<Burn>("Crate");
+		((GameObject)Object.Instantiate(crate.gameObject)).AddComponent<BoxCollider>().isTrigger = true;
+		Play.Wait(0.1f);
+		Assert.False(crate.enabled);
 		crate.transform.position = fire.transform.position + new Vector3(1.5f, 0, 0);
 		Play.Wait(0.1f);
 		Assert.True(crate.enabled);
@@ -235,5 +243,9 @@ public class HandsTests
 		Play.Wait(0.2f);
 		Assert.False(fire);
 		Assert.DoesNotContain(fire.transform, pt.Fires);
+		Object.Destroy(Object.Instantiate(crate.gameObject));
+		float temperature = pt.BodyTemperature;
+		Play.Wait(0.5f);
+		Assert.NotEqual(temperature, pt.BodyTemperature);
 	}
 }

@@ -16,6 +16,7 @@ public class PlayerTests
 		Play.Hold("w");
 		Play.Wait(0.2f);
 		Assert.True(ncc.Footsteps.isPlaying);
+		Assert.True(Play.Of<Rigidbody>().velocity.magnitude <= 10);
 		Play.Hold("left shift");
 		float energy = pt.Energy;
 		Play.Wait(0.5f);

@@ -141,6 +141,9 @@ public class TownTests
 		for (int i = 0; i < 16; i++)
 			if (i % 4 != 2) Assert.Equal(plain[i], oblique[i]);
 		Assert.NotEqual(plain[10], oblique[10]);
+		mirror.fieldOfView = 90;
+		Engine.Frame();
+		Assert.Equal(Matrix4x4.Perspective(90, 800f / 600, 0.3f, 1000)[0], mirror.projectionMatrix[0]);
 	}
 
 	[Fact]

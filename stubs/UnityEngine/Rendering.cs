@@ -68,6 +68,8 @@ namespace UnityEngine
 			set { projection = value; customProjection = true; }
 		}
 
+		public void ResetProjectionMatrix() { customProjection = false; }
+
 		public Matrix4x4 worldToCameraMatrix
 		{
 			get
