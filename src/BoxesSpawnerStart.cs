@@ -17,7 +17,6 @@ public class BoxesSpawnerStart : MonoBehaviour
             // Each crate's transform goes into every chunk's Search list, so each chunk optimizer
             // can see it.
             MainChunk MC = (MainChunk)GameObject.Find("MainOptimizer").GetComponent(typeof(MainChunk));
-            Chunk curChunk = null;
             float Temp = Random.value;
             // The angle comes from the same roll, so the tilt is tied to which crate is chosen.
             Quaternion rot = new Quaternion(Temp, Temp, Temp, 1);
@@ -31,8 +30,7 @@ public class BoxesSpawnerStart : MonoBehaviour
                 go = (GameObject)Instantiate(GOs[2], transform.position, rot);
             else
                 go = (GameObject)Instantiate(GOs[3], transform.position, rot);
-            foreach (Chunk curChunk_loopVariable in MC.Optimizers) {
-                curChunk = curChunk_loopVariable;
+            foreach (Chunk curChunk in MC.Optimizers) {
                 curChunk.Search.Add(go.transform);
             }
 
@@ -49,8 +47,7 @@ public class BoxesSpawnerStart : MonoBehaviour
                     go = (GameObject)Instantiate(GOs[2], transform.position + new Vector3(0, 1, 0), transform.rotation);
                 else
                     go = (GameObject)Instantiate(GOs[3], transform.position + new Vector3(0, 1, 0), transform.rotation);
-                foreach (Chunk curChunk_loopVariable in MC.Optimizers) {
-                    curChunk = curChunk_loopVariable;
+                foreach (Chunk curChunk in MC.Optimizers) {
                     curChunk.Search.Add(go.transform);
                 }
             }
@@ -67,8 +64,7 @@ public class BoxesSpawnerStart : MonoBehaviour
                     go = (GameObject)Instantiate(GOs[2], transform.position + new Vector3(0, 2, 0), rot);
                 else
                     go = (GameObject)Instantiate(GOs[3], transform.position + new Vector3(0, 2, 0), rot);
-                foreach (Chunk curChunk_loopVariable in MC.Optimizers) {
-                    curChunk = curChunk_loopVariable;
+                foreach (Chunk curChunk in MC.Optimizers) {
                     curChunk.Search.Add(go.transform);
                 }
             }

@@ -31,8 +31,7 @@ public class Car : MonoBehaviour
             {
                 Night = true;
                 animation.Stop();
-                int YPos = -100;
-                Vector3  tempPos29  = transform.position;tempPos29 .y = (float)YPos;transform.position = tempPos29 ;
+                Vector3 position = transform.position;position.y = -100;transform.position = position;
             }
         if (Night == true && WC.Hour > 5 && WC.Hour < 18)
         {
@@ -41,13 +40,13 @@ public class Car : MonoBehaviour
         }
         // Lights switch off beyond 150 units and back on within it. LightsOff stops SetActive
         // being called every second.
-        if (Vector3.Distance(transform.position, FPS.position) > (float)(150) && !(LightsOff))
+        if (Vector3.Distance(transform.position, FPS.position) > 150 && !(LightsOff))
         {
             L1.SetActive(false);
             L2.SetActive(false);
             LightsOff = true;
         }
-        if (Vector3.Distance(transform.position, FPS.position) <= (float)(150) && LightsOff)
+        if (Vector3.Distance(transform.position, FPS.position) <= 150 && LightsOff)
         {
             L1.SetActive(true);
             L2.SetActive(true);

@@ -12,7 +12,7 @@ public class CarHit : MonoBehaviour
     /// coroutine.
     /// </summary>
     public  void  OnTriggerEnter ( Collider c   ){
-        if (c.gameObject.layer == (int)(11))
+        if (c.gameObject.layer == 11)
             Destroy(c.gameObject);
         if (c.gameObject.name == "First Person Controller")
             StartCoroutine(PT.Die());

@@ -62,7 +62,7 @@ public class Grab : MonoBehaviour
                         Spring = (HingeJoint)gameObject.AddComponent(typeof(HingeJoint));
                         Spring.connectedBody = myCollider;
                         Spring.useSpring = true;
-                        float  tempFloat0 = 10; JointSpring tempJointSpring0 = Spring.spring;tempJointSpring0 .spring = tempFloat0;Spring.spring = tempJointSpring0;
+                        JointSpring jointSpring = Spring.spring;jointSpring.spring = 10;Spring.spring = jointSpring;
                         Spring.breakForce = 40f;
                         Spring.breakTorque = 40f;
                     }
@@ -88,18 +88,14 @@ public class Grab : MonoBehaviour
                             Syncer.RHandFood = (Food)GO.GetComponent(typeof(Food));
                         }
                     }
-                    float value = 0;
-                    value = GrabBonesRotations[1];
                     Vector3 angles = GrabBones[0].localEulerAngles;
-                    angles.y = value;
+                    angles.y = GrabBonesRotations[1];
                     GrabBones[0].localEulerAngles = angles;
-                    value = GrabBonesRotations[3];
                     angles = GrabBones[1].localEulerAngles;
-                    angles.y = value;
+                    angles.y = GrabBonesRotations[3];
                     GrabBones[1].localEulerAngles = angles;
-                    value = GrabBonesRotations[5];
                     angles = GrabBones[2].localEulerAngles;
-                    angles.y = value;
+                    angles.y = GrabBonesRotations[5];
                     GrabBones[2].localEulerAngles = angles;
                     Grabbed = true;
                     // While holding, the camera is unparented and MainCameraFollow moves it
@@ -119,18 +115,14 @@ public class Grab : MonoBehaviour
             if (Input.GetMouseButtonUp(0) || (GO.gameObject.transform.localPosition - GrabPosition).magnitude > BreakMagnitude && !(myCollider) && GO.gameObject.layer != 13 && GO.gameObject.layer != 16 || Input.GetKey("q"))
             {
                 print("Release");
-                float value = 0;
-                value = GrabBonesRotations[0];
                 Vector3 angles = GrabBones[0].localEulerAngles;
-                angles.y = value;
+                angles.y = GrabBonesRotations[0];
                 GrabBones[0].localEulerAngles = angles;
-                value = GrabBonesRotations[2];
                 angles = GrabBones[1].localEulerAngles;
-                angles.y = value;
+                angles.y = GrabBonesRotations[2];
                 GrabBones[1].localEulerAngles = angles;
-                value = GrabBonesRotations[4];
                 angles = GrabBones[2].localEulerAngles;
-                angles.y = value;
+                angles.y = GrabBonesRotations[4];
                 GrabBones[2].localEulerAngles = angles;
                 // Spring layers only lose the joint. Parented objects get gravity and default drag
                 // back.
@@ -171,18 +163,14 @@ public class Grab : MonoBehaviour
         if (!GO && Grabbed == true)
         {
             print("Release. No GO Found");
-            float value = 0;
-            value = GrabBonesRotations[0];
             Vector3 angles = GrabBones[0].localEulerAngles;
-            angles.y = value;
+            angles.y = GrabBonesRotations[0];
             GrabBones[0].localEulerAngles = angles;
-            value = GrabBonesRotations[2];
             angles = GrabBones[1].localEulerAngles;
-            angles.y = value;
+            angles.y = GrabBonesRotations[2];
             GrabBones[1].localEulerAngles = angles;
-            value = GrabBonesRotations[4];
             angles = GrabBones[2].localEulerAngles;
-            angles.y = value;
+            angles.y = GrabBonesRotations[4];
             GrabBones[2].localEulerAngles = angles;
             Destroy(Spring);
             if (!MainCamera.parent)
@@ -226,18 +214,14 @@ public class Grab : MonoBehaviour
     public  void  OnJointBreak (){
         print("Break");
         GO = null;
-        float value = 0;
-        value = GrabBonesRotations[0];
         Vector3 angles = GrabBones[0].localEulerAngles;
-        angles.y = value;
+        angles.y = GrabBonesRotations[0];
         GrabBones[0].localEulerAngles = angles;
-        value = GrabBonesRotations[2];
         angles = GrabBones[1].localEulerAngles;
-        angles.y = value;
+        angles.y = GrabBonesRotations[2];
         GrabBones[1].localEulerAngles = angles;
-        value = GrabBonesRotations[4];
         angles = GrabBones[2].localEulerAngles;
-        angles.y = value;
+        angles.y = GrabBonesRotations[4];
         GrabBones[2].localEulerAngles = angles;
         if (!MainCamera.parent)
         {

@@ -66,13 +66,13 @@ using System.Collections;
 	public virtual void  Update (){
 		// Mouse height maps to 0..1.8 and doubles as the animation time, e.g. mid-screen gives
 		// 0.9.
-		delta = Mathf.Clamp(((float)Input.mousePosition.y)/Screen.height*1.8F, 0, 1.8F);
+		delta = Mathf.Clamp(Input.mousePosition.y/Screen.height*1.8F, 0, 1.8F);
 		SlideSparks.emit = false;
 		if(!(Lit)) {
 			animation[objectAnimation.name].time = delta;
 			// Rubbing drains Sulphur by the distance moved, so a head worn down to zero without
 			// lighting falls to the "burnt" branch below.
-			if(((float)Matchsticks) > 0 && CanLight) if(!(Sulphur <= 0)) {
+			if(Matchsticks > 0 && CanLight) if(!(Sulphur <= 0)) {
 				// Only movement with the button held inside the 0.8..1.2 band counts as a slide.
 				if(Input.GetMouseButton(0) && !(delta <= 0.8F) && !(delta >= 1.2F)) {
 					if(!(Sliding)) {

@@ -41,7 +41,7 @@ public class MainChunk : MonoBehaviour
 				int Index;
 				// Searching happens only at start (-1) or once the player leaves the current
 				// chunk. Outside every chunk the search runs each call and nothing changes.
-				if((myChunk == -1) || !Optimizers[(int)myChunk].myBounds.Contains(FPS.position))
+				if((myChunk == -1) || !Optimizers[myChunk].myBounds.Contains(FPS.position))
 				{
 						Index = 0;
 						while(Index < Optimizers.Length)

@@ -392,11 +392,8 @@ public class PlayerTemperature : MonoBehaviour {
 			
 			WindSource.volume = 0.25f;
 			
-			float HandsOfs;
-			
-			HandsOfs = GetComponent<NewCharacterController>().HFA.TargetMin;
 			Vector3 HandsPosition = GetComponent<NewCharacterController>().HFA.HandsTarget.localPosition;
-			HandsPosition.z = HandsOfs;
+			HandsPosition.z = GetComponent<NewCharacterController>().HFA.TargetMin;
 			GetComponent<NewCharacterController>().HFA.HandsTarget.localPosition = HandsPosition;
 			
 			GetComponent<MouseLook>().sensitivityX = 0.5f;

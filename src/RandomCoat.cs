@@ -10,7 +10,7 @@ public class RandomCoat : MonoBehaviour
     /// </summary>
     public void  Start (){
         Material[] tempMat = null;
-        if ((int)(index) == (int)(0))
+        if (index == 0)
         {
             // renderer.materials returns a copy of the array, so the edited array has to be
             // assigned back.

@@ -9,9 +9,7 @@ public class SleighSpawner : MonoBehaviour
         // use them.
         int r = Random.Range(0, Spawns.Length);
         Instantiate(Sleigh, Spawns[r].position, Spawns[r].rotation);
-        Transform curSpawn = null;
-        foreach (Transform curSpawn_loopVariable in Spawns) {
-            curSpawn = curSpawn_loopVariable;
+        foreach (Transform curSpawn in Spawns) {
             Destroy(curSpawn.gameObject);
         }
         Destroy(gameObject);

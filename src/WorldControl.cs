@@ -99,16 +99,15 @@ public class WorldControl : MonoBehaviour
 		Second = SunTR.localEulerAngles.x / 360f * DayDurration + 0.25f * DayDurration;
 		AirTemperatures = new float[24];
 		NonRandomAirTemperatures = new float[24];
-		int a = default(int);
-		for (a = 0; a < 24; a++)
+		for (int a = 0; a < 24; a++)
 		{
 			// Hourly table, but Updates indexes it per half day (Day*2 + Hour/12), so 24 entries
 			// cover about 11 days. Even slots subtract 10 to 30, odd slots add -10 to 4, on a line
 			// falling from 40 to 0 by slot 20.
-			AirTemperatures[a] = Mathf.Clamp(40f - (float)a / 20f * 40f - (float)((a + 1) % 2) * UnityEngine.Random.Range(10f, 30f) + (float)(a % 2) * UnityEngine.Random.Range(-10f, 4f), 0f, 40f);
+			AirTemperatures[a] = Mathf.Clamp(40f - a / 20f * 40f - ((a + 1) % 2) * UnityEngine.Random.Range(10f, 30f) + (a % 2) * UnityEngine.Random.Range(-10f, 4f), 0f, 40f);
 			// Same falling line without noise; it is the divisor for RandomTemperatureRaport, and
 			// slots 20 to 23 are 0.
-			NonRandomAirTemperatures[a] = Mathf.Clamp(40f - (float)a / 20f * 40f, 0f, 40f);
+			NonRandomAirTemperatures[a] = Mathf.Clamp(40f - a / 20f * 40f, 0f, 40f);
 		}
 		// Day, Hour and AirTemperature refresh ten times a second, not every frame, so Update
 		// reads values up to 0.1 s old.
@@ -151,10 +150,9 @@ public class WorldControl : MonoBehaviour
 			}
 		}
 		SunTR.Rotate(Vector3.right * Time.deltaTime * (360f / DayDurration) * TimeSpeed);
-		float a = default(float);
 		// Pitch above 180 means the sun is below the horizon, giving no light; otherwise
 		// brightness rises to 1 at 90 degrees and falls back.
-		a = ((SunTR.localEulerAngles.x > 180f) ? 0f : (Mathf.PingPong(SunTR.localEulerAngles.x, 90f) / 90f));
+		float a = ((SunTR.localEulerAngles.x > 180f) ? 0f : (Mathf.PingPong(SunTR.localEulerAngles.x, 90f) / 90f));
 		Sun.intensity = Mathf.Clamp(a * RandomTemperatureRaport, 0f, 0.4f);
 		RenderSettings.fogColor = Color.Lerp(FogNight, FogDay, Mathf.Clamp(a * 2f * RandomTemperatureRaport, 0f, 1f));
 		// Reached only if RDate 25 at hour 7 is skipped; RDate is Day + 22, so this is day 3 at 8.
@@ -185,7 +183,7 @@ public class WorldControl : MonoBehaviour
 				// wall hit within that range.
 				if (!(DeathTimer <= 4f))
 				{
-					RaycastHit raycastHit = default(RaycastHit);
+					RaycastHit raycastHit;
 					bool flag = Physics.Raycast(transform.position, -transform.forward, out raycastHit, 8f);
 					if (!flag || (flag && !(raycastHit.distance <= 2.5f)))
 					{
@@ -352,7 +350,7 @@ public class WorldControl : MonoBehaviour
 		{
 			yield return null;
 		}
-		RaycastHit DeathCastHit = default(RaycastHit);
+		RaycastHit DeathCastHit;
 		bool DeathCast = Physics.Raycast(transform.position, transform.forward, out DeathCastHit, 8f);
 		// Puts the reaper 5 units ahead, or at the wall if one is closer.
 		if (!DeathCast || (DeathCast && !(DeathCastHit.distance <= 5f)))
@@ -394,7 +392,7 @@ public class WorldControl : MonoBehaviour
 		if (ChangeQuality)
 		{
 			string[] names = QualitySettings.names;
-			GUILayout.BeginArea(new Rect((float)Screen.width / 2.1f, (float)(Screen.height / 4), (float)(Screen.width / 10), (float)(Screen.height / 2)));
+			GUILayout.BeginArea(new Rect(Screen.width / 2.1f, Screen.height / 4, Screen.width / 10, Screen.height / 2));
 			for (int i = 0; i < names.Length; i++)
 			{
 				if (GUILayout.Button(names[i]))
@@ -406,7 +404,7 @@ public class WorldControl : MonoBehaviour
 		}
 		if (!PlayerPrefs.HasKey("ShowF1"))
 		{
-			GUI.Label(new Rect((float)Screen.width / 2.1f, Screen.height / 2, Screen.width / 10, Screen.height / 10), "Press F1", HelpGUI);
+			GUI.Label(new Rect(Screen.width / 2.1f, Screen.height / 2, Screen.width / 10, Screen.height / 10), "Press F1", HelpGUI);
 		}
 	}
 
