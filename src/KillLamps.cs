@@ -9,9 +9,9 @@ using UnityEngine;
 	public virtual void Start (){
 		// With no saved key, lights are kept.
 		if(PlayerPrefs.HasKey("StreetLights") && (PlayerPrefs.GetInt("StreetLights") == 0)) {
-			Component[] texts = transform.GetComponentsInChildren(typeof(Transform));
+			Component[] transforms = transform.GetComponentsInChildren(typeof(Transform));
 			GameObject g = null;
-			foreach(Component ATransform in texts) {
+			foreach(Component ATransform in transforms) {
 				g = ATransform.gameObject;
 				if(g.name == "Point light") Destroy(g);
 			}

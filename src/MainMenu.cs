@@ -135,13 +135,13 @@ using UnityEngine;
 
 	public virtual void  Update (){
 		SunTR.Rotate(Vector3.right*Time.deltaTime*3);
-		float v = 0;
+		float daylight = 0;
 		// While the sun is below the horizon (angle over 180) light is zero.
-		if(SunTR.localEulerAngles.x > 180) v = 0;
-		else v = Mathf.PingPong(SunTR.localEulerAngles.x, 90)/90;
-		Sun.intensity = Mathf.Clamp(v, 0, 0.4F);
-		// Fog reaches full day colour once v is 0.5.
-		RenderSettings.fogColor = Color.Lerp(FogNight, FogDay, Mathf.Clamp(v*2, 0, 1));
+		if(SunTR.localEulerAngles.x > 180) daylight = 0;
+		else daylight = Mathf.PingPong(SunTR.localEulerAngles.x, 90)/90;
+		Sun.intensity = Mathf.Clamp(daylight, 0, 0.4F);
+		// Fog reaches full day colour once daylight is 0.5.
+		RenderSettings.fogColor = Color.Lerp(FogNight, FogDay, Mathf.Clamp(daylight*2, 0, 1));
 		
 		// Hover colours are reset every frame and reapplied only for what the ray hits.
 		StartText.color = StartTextDefault;

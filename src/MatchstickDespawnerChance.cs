@@ -11,7 +11,7 @@ using UnityEngine;
 		else {
 			// Needs an object named "MainOptimizer" with a MainChunk component in the scene.
 			MainChunk MC = (MainChunk)GameObject.Find("MainOptimizer").GetComponent(typeof(MainChunk));
-			foreach(Chunk _off in MC.Optimizers) _off.Search.Add(transform);
+			foreach(Chunk Optimizer in MC.Optimizers) Optimizer.Search.Add(transform);
 			Destroy(this);
 		}
 	}

@@ -11,12 +11,12 @@ public class ObliqueNear : MonoBehaviour
 		//Update the helper camera matrices 
 		camera.ResetProjectionMatrix();
 		Matrix4x4 proj = camera.projectionMatrix;
-		Matrix4x4 v2w = camera.worldToCameraMatrix;
+		Matrix4x4 worldToCamera = camera.worldToCameraMatrix;
 		//and convert the reflection space plane to camera space
-		Vector3 cameraSpacePos = v2w.MultiplyPoint( plane.position );
+		Vector3 cameraSpacePos = worldToCamera.MultiplyPoint( plane.position );
 		// Only plane.position is used; the normal is always world down, whatever the plane's
 		// rotation.
-		Vector3 cameraSpaceNormal = v2w.MultiplyVector( -Vector3.up );
+		Vector3 cameraSpaceNormal = worldToCamera.MultiplyVector( -Vector3.up );
 		cameraSpaceNormal.Normalize();
 		//then convert that to a vector4 plane for CalculateObliqueMatrix
 		Vector4 clipPlaneCameraSpace = cameraSpaceNormal;

@@ -12,10 +12,10 @@ public class PassTags : MonoBehaviour
         // their own tag.
         Component[] transforms = transform.GetComponentsInChildren(typeof(Transform));
         GameObject go = null;
-        foreach (Component transform in transforms)
+        foreach (Component ATransform in transforms)
         {
 
-            go = transform.gameObject;
+            go = ATransform.gameObject;
             //If go has a gameobject and that gameobject is untagged, then it will fixed to the 
             //gameobject attached to the script. 
             if (go.tag == "Untagged") go.tag = gameObject.tag;

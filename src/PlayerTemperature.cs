@@ -97,22 +97,22 @@ public class PlayerTemperature : MonoBehaviour {
 			DeltaTemperature = 0;
 			DeltaEnergy = 0;
 		
-			var FCD = DamageScreen.color;
-			FCD.a = 0;
-			DamageScreen.color = FCD;
+			var OverlayColor = DamageScreen.color;
+			OverlayColor.a = 0;
+			DamageScreen.color = OverlayColor;
 			
 			DeltaBodyTemperature = 0;
 			
-			FCD = FreezeScreen.color;
-			FCD.a = 0;
-			FreezeScreen.color = FCD;
+			OverlayColor = FreezeScreen.color;
+			OverlayColor.a = 0;
+			FreezeScreen.color = OverlayColor;
 			
 			if(BodyTemperature < 35.9f){
 				
 				FreezeScreen.pixelInset = new Rect(-Screen.width/2, -Screen.height/2, Screen.width, Screen.height);
-				FCD = FreezeScreen.color;
-				FCD.a = 0.1f;
-				FreezeScreen.color = FCD;
+				OverlayColor = FreezeScreen.color;
+				OverlayColor.a = 0.1f;
+				FreezeScreen.color = OverlayColor;
 			}
 			
 			if(ShowDamage){
@@ -537,8 +537,8 @@ public class PlayerTemperature : MonoBehaviour {
 	public void Fade(float o){
 		DamageScreen.pixelInset = new Rect(-Screen.width/2, -Screen.height/2, Screen.width, Screen.height);
 		
-		var CC = DamageScreen.color;
-		CC.a = o;
-		DamageScreen.color = CC;
+		var OverlayColor = DamageScreen.color;
+		OverlayColor.a = o;
+		DamageScreen.color = OverlayColor;
 	}
 }

@@ -152,9 +152,9 @@ public class WorldControl : MonoBehaviour
 		SunTR.Rotate(Vector3.right * Time.deltaTime * (360f / DayDurration) * TimeSpeed);
 		// Pitch above 180 means the sun is below the horizon, giving no light; otherwise
 		// brightness rises to 1 at 90 degrees and falls back.
-		float a = ((SunTR.localEulerAngles.x > 180f) ? 0f : (Mathf.PingPong(SunTR.localEulerAngles.x, 90f) / 90f));
-		Sun.intensity = Mathf.Clamp(a * RandomTemperatureRaport, 0f, 0.4f);
-		RenderSettings.fogColor = Color.Lerp(FogNight, FogDay, Mathf.Clamp(a * 2f * RandomTemperatureRaport, 0f, 1f));
+		float daylight = ((SunTR.localEulerAngles.x > 180f) ? 0f : (Mathf.PingPong(SunTR.localEulerAngles.x, 90f) / 90f));
+		Sun.intensity = Mathf.Clamp(daylight * RandomTemperatureRaport, 0f, 0.4f);
+		RenderSettings.fogColor = Color.Lerp(FogNight, FogDay, Mathf.Clamp(daylight * 2f * RandomTemperatureRaport, 0f, 1f));
 		// Reached only if RDate 25 at hour 7 is skipped; RDate is Day + 22, so this is day 3 at 8.
 		if (RDate == 25 && Hour == 8)
 		{
@@ -184,8 +184,8 @@ public class WorldControl : MonoBehaviour
 				if (!(DeathTimer <= 4f))
 				{
 					RaycastHit raycastHit;
-					bool flag = Physics.Raycast(transform.position, -transform.forward, out raycastHit, 8f);
-					if (!flag || (flag && !(raycastHit.distance <= 2.5f)))
+					bool hitBehind = Physics.Raycast(transform.position, -transform.forward, out raycastHit, 8f);
+					if (!hitBehind || (hitBehind && !(raycastHit.distance <= 2.5f)))
 					{
 						GrimRipper.position = transform.position - transform.forward * 2.5f;
 					}
